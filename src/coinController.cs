@@ -56,7 +56,7 @@ public class coinController : MonoBehaviour {
 		Vector3 pos;
 		pos.x = center.x + radius * Mathf.Sin(ang * Mathf.Deg2Rad);
 		pos.y = center.y + 1f;
-		pos.z = center.z + radius * Mathf.Tan(ang * Mathf.Deg2Rad);
+		pos.z = center.z + radius * Mathf.Cos(ang * Mathf.Deg2Rad);
 		return pos;
 	} 
 

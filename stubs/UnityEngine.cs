@@ -23,7 +23,6 @@ public static class Mathf {
 	public const float Deg2Rad = (float)(Math.PI / 180);
 	public static float Sin (float f) => (float)Math.Sin (f);
 	public static float Cos (float f) => (float)Math.Cos (f);
-	public static float Tan (float f) => (float)Math.Tan (f);
 }
 
 public static class Time {

@@ -102,5 +102,6 @@ public class JobTests {
 		Assert.Equal (Enumerable.Range (1, 10).Select (i => (3f * i, 1f, 50f)), Scenes.Coins ("line").Select (c => (c.position.x, c.position.y, c.position.z)));
 		Assert.Equal ("(128.00, 1.00, 50.00) (125.66, 1.00, 55.66) (120.00, 1.00, 58.00) (114.34, 1.00, 55.66) (112.00, 1.00, 50.00)"
 			+ " (114.34, 1.00, 44.34) (120.00, 1.00, 42.00) (125.66, 1.00, 44.34)", string.Join (" ", Scenes.Coins ("around").Select (c => c.position)));
+		Assert.All (Scenes.Coins ("circle"), c => Assert.Equal ((20.0, 1f), (Math.Round (Math.Sqrt (Math.Pow (c.position.x - 60, 2) + Math.Pow (c.position.z - 50, 2)), 3), c.position.y)));
 	}
 }
