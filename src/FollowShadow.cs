@@ -5,18 +5,18 @@ public class FollowShadow : MonoBehaviour {
 	
 	public Transform player;
 	private GamePlay player_State;
-	bool FollowShadow_;
+	bool initialized;
 
 	void Start () {
-		FollowShadow_ = false;
-		StartCoroutine (Initializ ());
+		initialized = false;
+		StartCoroutine (Initialize ());
 	}
 
-	IEnumerator Initializ ()
+	IEnumerator Initialize ()
 	{
 		// Update stays idle until this delay ends.
 		yield return new WaitForSeconds (.1f);
-		FollowShadow_ = true;
+		initialized = true;
 
 		player_State = (GamePlay)GameObject.FindObjectOfType (typeof(GamePlay));
 
@@ -32,13 +32,13 @@ public class FollowShadow : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (!FollowShadow_) {
+		if (!initialized) {
 			return;
 		}
 		// The shadow stays at height 0 and copies only the yaw.
-		transform.position = new Vector3((player.position.x),0,player.position.z);
+		transform.position = new Vector3(player.position.x,0,player.position.z);
 
-		transform.eulerAngles = new Vector3 (0, player.transform.eulerAngles.y, 0);
+		transform.eulerAngles = new Vector3 (0, player.eulerAngles.y, 0);
 	
 	}
 }
