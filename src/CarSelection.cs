@@ -35,14 +35,10 @@ public class CarSelection : MonoBehaviour {
 
 		// Keys never saved read as 0, so every car never bought starts locked.
 		totalCoins = PlayerPrefs.GetInt ("Coin");
-		int car1 = PlayerPrefs.GetInt ("car1");
-		int car2 = PlayerPrefs.GetInt ("car2");
-		int car3 = PlayerPrefs.GetInt ("car3");
-		int car4 = PlayerPrefs.GetInt ("car4");
-		iconOnOff [1] = car1;
-		iconOnOff [2] = car2;
-		iconOnOff [3] = car3;
-		iconOnOff [4] = car4;
+		iconOnOff [1] = PlayerPrefs.GetInt ("car1");
+		iconOnOff [2] = PlayerPrefs.GetInt ("car2");
+		iconOnOff [3] = PlayerPrefs.GetInt ("car3");
+		iconOnOff [4] = PlayerPrefs.GetInt ("car4");
 
 		// checkLockIcon at the end rereads these keys, so car 1 shows as owned even on a first
 		// run.
@@ -187,14 +183,10 @@ public class CarSelection : MonoBehaviour {
 	public void checkLockIcon(){
 		insufficient.enabled = false;
 		Debug.Log(iconOnOff[carNumber]);
-		int car1 = PlayerPrefs.GetInt ("car1");
-		int car2 = PlayerPrefs.GetInt ("car2");
-		int car3 = PlayerPrefs.GetInt ("car3");
-		int car4 = PlayerPrefs.GetInt ("car4");
-		iconOnOff [1] = car1;
-		iconOnOff [2] = car2;
-		iconOnOff [3] = car3;
-		iconOnOff [4] = car4;
+		iconOnOff [1] = PlayerPrefs.GetInt ("car1");
+		iconOnOff [2] = PlayerPrefs.GetInt ("car2");
+		iconOnOff [3] = PlayerPrefs.GetInt ("car3");
+		iconOnOff [4] = PlayerPrefs.GetInt ("car4");
 		if (iconOnOff[carNumber]==1){
 			lockIcon[0].enabled = false;
 			lockIcon[1].enabled = false;
